@@ -108,6 +108,7 @@ public class InGameUI : MonoBehaviour {
 			SetBestScore();
 		}
         SetMedalType(currentLevel);
+        SetMedal();
     }
 
     void SetBestScore()
@@ -276,8 +277,9 @@ public class InGameUI : MonoBehaviour {
 		Invoke("ShowCBannerAds",0.15f);
         GameM.ShowBanner();
         GameM.ShowGPlus();
-		// Level 25 and above shows the game-win panel. Its total is set before this level's score
-		// is added below, so it leaves that score out.
+        PlayerPrefs.SetInt("TotalScore", PlayerPrefs.GetInt("TotalScore") + levelScore);
+		// Level 25 and above shows the game-win panel, with the total that includes this level's
+		// score.
 		if(currentLevel>=25)
 		{
 			totalScoreGameWin.text="" + PlayerPrefs.GetInt("TotalScore");
@@ -286,7 +288,6 @@ public class InGameUI : MonoBehaviour {
 		{
 	   		iTween.MoveTo(LevelComPanel.gameObject, iTween.Hash("y", 0, "islocal", true, "time", 0.2, "delay", 0.1, "easetype", "linear"));
 		}
-        PlayerPrefs.SetInt("TotalScore", PlayerPrefs.GetInt("TotalScore") + levelScore);
        	totalScore.text = "" + PlayerPrefs.GetInt("TotalScore");
 		int updateLevel=currentLevel+1;
 		nextMissionText.text = GameM.MissionStage1(updateLevel);

@@ -40,7 +40,7 @@ public class RankManager : MonoBehaviour {
 				}							
 		}
 		void SetModeTextVariable(){
-				BestScore=PlayerPrefs.GetInt("Score");
+				BestScore=PlayerPrefs.GetInt("TotalScore");
 				currentMode="Score";
 		}
 		
