@@ -46,6 +46,8 @@ public static class Program
 		}
 	}
 
+	static string Quote(string text) { return " text=\"" + (text ?? "").Replace("\n", "\\n") + "\""; }
+
 	/// <summary>Prints each active object with what it shows, then what GUI drew in the last frame.</summary>
 	static void Show()
 	{
@@ -53,11 +55,13 @@ public static class Program
 		foreach (GameObject go in Engine.Objects.Where(g => g.activeInHierarchy))
 		{
 			string s = go.name + " " + go.transform.position;
+			Quaternion q = go.transform.rotation;
+			if (q.x != 0 || q.y != 0 || q.z != 0) s += " rotation=" + q.eulerAngles;
 			foreach (Component c in go.GetComponents<Component>())
 			{
-				if (c is Text t) s += " text=\"" + t.text.Replace("\n", "\\n") + "\"";
-				else if (c is GUIText gt) s += " text=\"" + gt.text + "\" fontSize=" + gt.fontSize;
-				else if (c is TextMesh tm) s += " text=\"" + tm.text.Replace("\n", "\\n") + "\"";
+				if (c is Text t) s += Quote(t.text);
+				else if (c is GUIText gt) s += Quote(gt.text) + " fontSize=" + gt.fontSize;
+				else if (c is TextMesh tm) s += Quote(tm.text);
 				else if (c is GUITexture g) s += " texture=" + (g.texture == null ? "none" : g.texture.name) + " rect=" + g.GetScreenRect() + (g.enabled ? "" : " (hidden)");
 				else if (c is Image) s += " image";
 				else if (c is Animator a) s += " animator" + (a.enabled ? "" : "(off)") + " state=" + a.currentState + string.Concat(a.integers.Select(p => " " + p.Key + "=" + p.Value));

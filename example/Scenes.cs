@@ -136,6 +136,7 @@ public static class Scenes
 		HelpPage help = Add<HelpPage>("HelpPage");
 		help.helpPanel1 = Obj("HelpPanel1", active: false);
 		help.helpPanel2 = Obj("HelpPanel2", active: false);
+		help.helpPanel1.transform.parent = help.helpPanel2.transform.parent = help.transform;
 
 		game.challegePanel = Obj("ChallengePanel", 0, 600);
 		game.challengeText = Add<Text>("ChallengeText");

@@ -172,6 +172,7 @@ namespace UnityEngine
 				go.destroyed = true;
 				foreach (Component c in go.components) c.destroyed = true;
 				objects.Remove(go);
+				foreach (GameObject child in objects.Where(x => ReferenceEquals(x.transform.parent, go.transform)).ToArray()) DestroyNow(child);
 			}
 			else if (o is Component c)
 			{

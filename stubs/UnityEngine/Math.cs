@@ -10,7 +10,6 @@ namespace UnityEngine
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
 		public static Vector2 zero { get { return new Vector2(0, 0); } }
 		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
-		public override string ToString() { return string.Format("({0:0.##}, {1:0.##})", x, y); }
 	}
 
 	public struct Vector3
@@ -21,9 +20,9 @@ namespace UnityEngine
 		public static Vector3 up { get { return new Vector3(0, 1, 0); } }
 		public static Vector3 left { get { return new Vector3(-1, 0, 0); } }
 		public static Vector3 forward { get { return new Vector3(0, 0, 1); } }
-		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
-		public Vector3 normalized { get { float m = magnitude; return m > 1e-6f ? this * (1 / m) : zero; } }
-		public static Vector3 Cross(Vector3 a, Vector3 b) { return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x); }
+		internal float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
+		internal Vector3 normalized { get { float m = magnitude; return m > 1e-6f ? this * (1 / m) : zero; } }
+		internal static Vector3 Cross(Vector3 a, Vector3 b) { return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x); }
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
 		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
@@ -45,7 +44,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>The rotation whose forward is the given direction, with up kept upward.</summary>
-		public static Quaternion LookRotation(Vector3 forward)
+		internal static Quaternion LookRotation(Vector3 forward)
 		{
 			Vector3 f = forward.normalized;
 			Vector3 r = Vector3.Cross(Vector3.up, f).normalized;

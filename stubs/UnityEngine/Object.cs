@@ -54,7 +54,6 @@ namespace UnityEngine
 		internal bool active = true, kept, asset;
 		readonly Transform ownTransform;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -138,6 +137,8 @@ namespace UnityEngine
 	{
 		public Vector3 position;
 		public Quaternion rotation = Quaternion.identity;
+		/// <summary>Children are destroyed with their parent; positions and activity stay their own.</summary>
+		public Transform parent;
 		public Vector3 localPosition { get { return position; } set { position = value; } }
 		public Quaternion localRotation { get { return rotation; } set { rotation = value; } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
