@@ -28,7 +28,8 @@ namespace UnityEngine
 
 	public struct Ray
 	{
-		public Vector3 origin, direction;
+		public Vector3 origin;
+		internal Vector3 direction;
 		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
 	}
 
@@ -72,7 +73,7 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Vector3 point;
-		public float distance;
+		internal float distance;
 		public Collider collider;
 	}
 

@@ -13,7 +13,7 @@ namespace UnityEngine
 {
 	public static class Engine
 	{
-		public const int FramesPerSecond = 30;
+		internal const int FramesPerSecond = 30;
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<KeyValuePair<Object, float>> destroys = new List<KeyValuePair<Object, float>>();
 		internal static readonly List<Invocation> invokes = new List<Invocation>();
@@ -27,7 +27,7 @@ namespace UnityEngine
 		internal static int frame;
 
 		internal class Invocation { public MonoBehaviour owner; public string method; public float at; }
-		class Routine { public MonoBehaviour owner; public IEnumerator body; public object wait; public float resumeAt; public int frame; public Coroutine handle; }
+		class Routine { public MonoBehaviour owner; public IEnumerator body; public object wait; public float resumeAt; public int frame; }
 
 		/// <summary>Task continuations of the scripts (ContinueWith) run on the main thread at the end of the frame.</summary>
 		class MainThread : TaskScheduler
@@ -217,12 +217,11 @@ namespace UnityEngine
 			return copy;
 		}
 
-		internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator body)
+		internal static void StartRoutine(MonoBehaviour owner, IEnumerator body)
 		{
-			Routine r = new Routine { owner = owner, body = body, handle = new Coroutine() };
+			Routine r = new Routine { owner = owner, body = body };
+			routines.Add(r);
 			Step(r);
-			if (!r.handle.done) routines.Add(r);
-			return r.handle;
 		}
 
 		static bool Ready(Routine r)
@@ -230,7 +229,6 @@ namespace UnityEngine
 			if (r.owner == null || !r.owner.gameObject.activeInHierarchy) { routines.Remove(r); return false; }
 			if (r.frame >= frame) return false;
 			if (r.wait is WaitForSeconds) return Time.time >= r.resumeAt;
-			if (r.wait is Coroutine c) return c.done;
 			return true;
 		}
 
@@ -239,7 +237,7 @@ namespace UnityEngine
 			bool more;
 			try { more = r.body.MoveNext(); }
 			catch (Exception e) { LogException(e); more = false; }
-			if (!more) { r.handle.done = true; routines.Remove(r); return; }
+			if (!more) { routines.Remove(r); return; }
 			r.wait = r.body.Current;
 			r.frame = frame;
 			if (r.wait is WaitForSeconds w) r.resumeAt = Time.time + w.seconds;

@@ -16,7 +16,7 @@ namespace UnityEngine
 	{
 		public float x, y, z;
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
+		internal static Vector3 zero { get { return new Vector3(0, 0, 0); } }
 		public static Vector3 up { get { return new Vector3(0, 1, 0); } }
 		public static Vector3 left { get { return new Vector3(-1, 0, 0); } }
 		public static Vector3 forward { get { return new Vector3(0, 0, 1); } }
@@ -113,7 +113,7 @@ namespace UnityEngine
 	{
 		public float r, g, b, a;
 		public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-		public static Color white { get { return new Color(1, 1, 1, 1); } }
+		internal static Color white { get { return new Color(1, 1, 1, 1); } }
 	}
 
 	public static class Mathf

@@ -129,7 +129,7 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
-		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartRoutine(this, routine); }
+		public void StartCoroutine(IEnumerator routine) { Engine.StartRoutine(this, routine); }
 		public void Invoke(string methodName, float time) { Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, at = Time.time + time }); }
 	}
 
@@ -142,11 +142,6 @@ namespace UnityEngine
 		public Vector3 localPosition { get { return position; } set { position = value; } }
 		public Quaternion localRotation { get { return rotation; } set { rotation = value; } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
-	}
-
-	public sealed class Coroutine
-	{
-		internal bool done;
 	}
 
 	public sealed class WaitForSeconds

@@ -28,7 +28,7 @@ namespace UnityEngine
 		public static bool GetMouseButtonDown(int button) { return button == 0 && down; }
 		public static bool GetMouseButton(int button) { return button == 0 && down; }
 		public static bool GetKey(KeyCode key) { return false; }
-		public static float GetAxis(string axisName) { return axes.TryGetValue(axisName, out float v) ? v : 0; }
+		internal static float GetAxis(string axisName) { return axes.TryGetValue(axisName, out float v) ? v : 0; }
 		/// <summary>Set by the host, as a stick or keys would.</summary>
 		public static void SetAxis(string axisName, float value) { axes[axisName] = value; }
 		internal static void Clear() { axes.Clear(); down = false; mousePosition = Vector3.zero; }
@@ -37,7 +37,7 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Console.WriteLine(message); }
-		public static void LogError(object message) { Console.WriteLine("Error: " + message); }
+		internal static void LogError(object message) { Console.WriteLine("Error: " + message); }
 	}
 
 	/// <summary>Kept in memory; an unset key reads 0 or "".</summary>
@@ -48,7 +48,7 @@ namespace UnityEngine
 		public static void SetInt(string key, int value) { prefs[key] = value; }
 		public static string GetString(string key) { return prefs.TryGetValue(key, out object v) && v is string s ? s : ""; }
 		public static void SetString(string key, string value) { prefs[key] = value; }
-		public static void DeleteAll() { prefs.Clear(); }
+		internal static void DeleteAll() { prefs.Clear(); }
 	}
 
 	public static class Application
