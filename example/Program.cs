@@ -1,5 +1,5 @@
 // Plays the game's scenes from typed commands, one a line, until standard input ends:
-//   wait S | click X Y | axis NAME V | send OBJECT METHOD [ARG] | load SCENE | show
+//   wait S | click X Y | axis NAME V | send OBJECT METHOD [ARG] | load SCENE | pref KEY VALUE | show
 using System;
 using System.Globalization;
 using System.Linq;
@@ -12,6 +12,7 @@ public static class Program
 	{
 		Scenes.Register();
 		Engine.LoadScene(args.Length > 0 ? args[0] : "Menu");
+		Engine.Frame();
 		string line;
 		while ((line = Console.ReadLine()) != null)
 		{
@@ -22,7 +23,7 @@ public static class Program
 		}
 	}
 
-	const string Usage = "wait S | click X Y | axis NAME V | send OBJECT METHOD [ARG] | load SCENE | show";
+	const string Usage = "wait S | click X Y | axis NAME V | send OBJECT METHOD [ARG] | load SCENE | pref KEY VALUE | show";
 
 	static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
@@ -41,6 +42,10 @@ public static class Program
 				else target.SendMessage(w[2], string.Join(" ", w.Skip(3)));
 				break;
 			case "load": Application.LoadLevel(w[1]); Engine.Frame(); break;
+			case "pref":
+				if (int.TryParse(w[2], out int i)) PlayerPrefs.SetInt(w[1], i);
+				else PlayerPrefs.SetString(w[1], string.Join(" ", w.Skip(2)));
+				break;
 			case "show": Show(); break;
 			default: Console.WriteLine("? " + Usage); break;
 		}
@@ -48,10 +53,10 @@ public static class Program
 
 	static string Quote(string text) { return " text=\"" + (text ?? "").Replace("\n", "\\n") + "\""; }
 
-	/// <summary>Prints each active object with what it shows, then what GUI drew in the last frame.</summary>
+	/// <summary>Prints the volume, each active object with what it shows, then what GUI drew in the last frame.</summary>
 	static void Show()
 	{
-		Console.WriteLine("-- t=" + Time.time.ToString("0.00", CultureInfo.InvariantCulture) + "s");
+		Console.WriteLine("-- t=" + Time.time.ToString("0.00", CultureInfo.InvariantCulture) + "s volume=" + AudioListener.volume.ToString(CultureInfo.InvariantCulture));
 		foreach (GameObject go in Engine.Objects.Where(g => g.activeInHierarchy))
 		{
 			string s = go.name + " " + go.transform.position;

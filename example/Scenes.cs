@@ -66,6 +66,7 @@ public static class Scenes
 		ads.AddComponent<JNotificationNative>();
 		ads.AddComponent<JUnityAds>();
 		ads.AddComponent<JGoogleAnalytics>();
+		ads.AddComponent<SmallAdsHandler>();
 
 		MoreGameAction more = Add<MoreGameAction>("MoreGameAction");
 		more.packId = PackageId;
@@ -183,6 +184,7 @@ public static class Scenes
 
 		GunMachanics gun = Add<GunMachanics>("GunMachanics");
 		gun.bulletPointCam = Add<Camera>("GunCamera", 0, 1, -10);
+		gun.bulletPointCam.transform.parent = player.spineObj.transform;
 		gun.anim = gun.gameObject.AddComponent<Animator>();
 		gun.anim.currentState = "WeaponInstant";
 		gun.BulletPref = (GameObject)Resources.Load("Arrow");

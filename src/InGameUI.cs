@@ -413,7 +413,7 @@ public class InGameUI : MonoBehaviour {
 		// Remaining seconds from startTime. Example: limit 60 after 75.4 s elapsed gives 0 then
 		// 14.6, shown as "01:15" style minutes and seconds.
 		float time = timeLimit - (Time.time - startTime);
-		string remainingTime = string.Format ("{0:00}:{1:00}", (int) time / 60, time % 60);
+		string remainingTime = string.Format ("{0:00}:{1:00}", (int) time / 60, (int)(time % 60));
 		timerText.text = "" + remainingTime;
 		// Play stops before the completion check, so the timeout fires only once.
 		if (time <= 0) {

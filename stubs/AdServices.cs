@@ -60,5 +60,6 @@ public class PushNotificationsAndroid : MonoBehaviour { }
 
 public class SmallAdsHandler : MonoBehaviour
 {
+	public void ShowCBannerAds() { Debug.Log("SmallAdsHandler.ShowCBannerAds"); }
 	public void HideAd() { Debug.Log("SmallAdsHandler.HideAd"); }
 }

@@ -70,6 +70,9 @@ namespace UnityEngine
 			return new Quaternion((f.x + r.z) / t, (u.z + f.y) / t, t / 4, (r.y - u.x) / t);
 		}
 
+		/// <summary>The opposite turn of a unit rotation.</summary>
+		internal Quaternion Inverse() { return new Quaternion(-x, -y, -z, w); }
+
 		public static Quaternion operator *(Quaternion a, Quaternion b)
 		{
 			return new Quaternion(

@@ -135,12 +135,20 @@ namespace UnityEngine
 
 	public class Transform : Component
 	{
-		public Vector3 position;
-		public Quaternion rotation = Quaternion.identity;
-		/// <summary>Children are destroyed with their parent; positions and activity stay their own.</summary>
+		/// <summary>Children are destroyed with their parent and follow its position and rotation; activity stays their own.</summary>
 		public Transform parent;
-		public Vector3 localPosition { get { return position; } set { position = value; } }
-		public Quaternion localRotation { get { return rotation; } set { rotation = value; } }
+		public Vector3 localPosition;
+		public Quaternion localRotation = Quaternion.identity;
+		public Vector3 position
+		{
+			get { return parent == null ? localPosition : parent.position + parent.rotation * localPosition; }
+			set { localPosition = parent == null ? value : parent.rotation.Inverse() * (value - parent.position); }
+		}
+		public Quaternion rotation
+		{
+			get { return parent == null ? localRotation : parent.rotation * localRotation; }
+			set { localRotation = parent == null ? value : parent.rotation.Inverse() * value; }
+		}
 		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
 	}
 

@@ -141,7 +141,10 @@ public class JobTests : Play
 		Engine.Wait(10);
 		Assert.Equal("01:30", Text("Timer"));
 		UI("GiveScore", 18000);
-		Engine.Wait(89.8f);
+		List<string> shown = new List<string>();
+		for (int i = 0; i < 89.8f * 30; i++) { Engine.Frame(); shown.Add(Text("Timer")); }
+		Assert.Contains("01:00", shown);
+		Assert.DoesNotContain(shown, t => t.EndsWith(":60"));
 		Assert.True(Game.shouldPlay);
 		Engine.Wait(0.5f);
 		Assert.False(Game.shouldPlay);
@@ -181,7 +184,7 @@ public class JobTests : Play
 		UI("SaveMe");
 		Engine.Frame();
 		Assert.True(Game.shouldPlay);
-		Assert.Equal("00:30", Text("Timer"));
+		Assert.Equal("00:29", Text("Timer"));
 		Engine.Wait(29.8f);
 		Assert.True(Game.shouldPlay);
 		Assert.Equal(620, Pos("SaveMePanel").y);
@@ -266,7 +269,7 @@ public class JobTests : Play
 	}
 
 	[Fact]
-	public void AimingTurnsTheSpineAThirdAFrameWhilePlaying()
+	public void AimingTurnsTheSpineAThirdAFrameAndSteersTheArrowWhilePlaying()
 	{
 		Playing(1);
 		Transform spine = Go("Spine").transform;
@@ -279,6 +282,9 @@ public class JobTests : Play
 		Input.SetAxis("Vertical", 100);
 		Engine.Wait(1);
 		Assert.Equal(60, Math.Asin(Math.Abs((spine.rotation * Vector3.forward).y)) * 180 / Math.PI, 1);
+		Assert.DoesNotContain("its Hit", Out(() => { GM("Fire"); Engine.Frame(); }));
+		Vector3 aim = spine.rotation * Vector3.forward, flight = Go("Arrow(Clone)").transform.forward;
+		Assert.True(aim.x * flight.x + aim.y * flight.y + aim.z * flight.z > 0.999f);
 		Quaternion turned = spine.rotation;
 		UI("PauseTheGame");
 		Engine.Wait(0.5f);
@@ -500,9 +506,9 @@ public class JobTests : Play
 	}
 
 	[Fact]
-	public void AdControllerStartsSdksInOrderAndGatesAds()
+	public void AdControllerStartsSdksInOrderGatesAdsAndShowsThemOnLevelResults()
 	{
-		using (new Server(Xml(4)))
+		using (new Server(Xml(4).Replace("levelcom='c'", "levelcom='u'").Replace("levelfail='ad'", "levelfail='c'")))
 		{
 			string o = Out(() => { Engine.LoadScene("Menu"); Engine.Wait(16.5f); });
 			InOrder(o, "ChartboostExample.CacheChartBoost", "JGoogleDll.StartInterstitialAd", "JGoogleDll.CreateBannerUpperCneter",
@@ -510,12 +516,20 @@ public class JobTests : Play
 			Assert.DoesNotContain("JNotificationNative", o);
 			Assert.Contains("JNotificationNative.SetLocalNotification", Out(() => Engine.Wait(1)));
 			Assert.Contains("JGoogleDll.LoadInterstitialAd", Out(() => Send("AdController", "LoadAd", "menu")));
-			Assert.DoesNotContain("ShowChartBoost", Out(() => Send("AdController", "ShowAd", "levelcom")));
+			Assert.DoesNotContain("ShowChartBoost", Out(() => Send("AdController", "ShowAd", "levelfail")));
 			Engine.Wait(3);
-			Assert.Contains("ChartboostExample.ShowChartBoost", Out(() => Send("AdController", "ShowAd", "levelcom")));
-			Assert.DoesNotContain("ShowChartBoost", Out(() => Send("AdController", "ShowAd", "levelcom")));
+			Assert.Contains("ChartboostExample.ShowChartBoost", Out(() => Send("AdController", "ShowAd", "levelfail")));
+			Assert.DoesNotContain("ShowChartBoost", Out(() => Send("AdController", "ShowAd", "levelfail")));
 			Assert.Contains("JGoogleDll.B1Show", Out(() => Send("AdController", "ShowBanner")));
 			Assert.Contains("JGoogleDll.B1Hide", Out(() => Send("AdController", "HideBanner")));
+			Playing(1);
+			string won = Out(() => { UI("GiveScore", 3000); Engine.Wait(1); });
+			InOrder(won, "SmallAdsHandler.ShowCBannerAds", "JUnityAds.GiveRewards");
+			Assert.DoesNotContain("Error", won);
+			Assert.Contains("SmallAdsHandler.HideAd", Out(() => UI("OnNextMission")));
+			UI("OnNo");
+			Assert.Contains("SmallAdsHandler.ShowCBannerAds", Out(() => Engine.Wait(1)));
+			Assert.Contains("SmallAdsHandler.HideAd", Out(() => UI("OnRetry")));
 			PlayerPrefs.SetInt("DisableAds", 1);
 			Engine.Wait(21);
 			Assert.Equal("", Out(() => { Send("AdController", "LoadAd", "menu"); Send("AdController", "ShowAd", "levelcom"); }));
