@@ -43,6 +43,7 @@ public class ArcheryPlayer : MonoBehaviour {
 	public Vector3 positionDif;
 	private Vector3 localCameraPositionTemp;
 	private Vector3 lastRotation;
+	private Vector3 lastPosition;
 
 	GameManager GameM;
 
@@ -154,7 +155,8 @@ public class ArcheryPlayer : MonoBehaviour {
 		
 		
 		rotationDif =  spineObj.transform.rotation.eulerAngles - lastRotation;
-		positionDif = spineObj.transform.localPosition -positionDif;
+		positionDif = spineObj.transform.localPosition -lastPosition;
+		lastPosition = spineObj.transform.localPosition;
 		lastRotation = spineObj.transform.rotation.eulerAngles;
 	}
 	/// <summary>

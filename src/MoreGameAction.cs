@@ -52,7 +52,9 @@ public class MoreGameAction : MonoBehaviour
 		private XmlNode[] node=new XmlNode[6];
 		private string[] gameUrl=new string[8];
 		private bool isInterNetOn;
-		private int sameIdNo;
+		// Slot 5 is the picture that replaces this game's own slot, so until a match Update changes
+		// nothing.
+		private int sameIdNo=5;
 		public GameObject MoreGameP;
 		public GameObject CommonOBj;
 		public GUITexture bgMoreGame;
@@ -175,9 +177,7 @@ public class MoreGameAction : MonoBehaviour
 						// The exit picture uses the extra name suffix, e.g. appId "abc" and suffix
 						// "_exit" load "abc_exit.jpg", and fills slot 6.
 						StartCoroutine (LoadTexture(Moregame[6].gameObject,comImageLink+appId7+extraNameForExitPic+".jpg"));
-						// Passes 5, not 6, so an exit entry matching packId points sameIdNo at the
-						// sixth slot.
-						CheckSameId(appId7,5);
+						CheckSameId(appId7,6);
 						StartCoroutine(AssignTextureToMoreGame());
 						// Both calls wait 2 seconds so the slots are sized and placed after the
 						// textures have had time to arrive.
@@ -194,7 +194,7 @@ public class MoreGameAction : MonoBehaviour
 		}
 		/// <summary>
 		/// Records which slot holds this game's own package id; a later match overwrites an earlier
-		/// one, and with no match sameIdNo stays 0.
+		/// one, and with no match sameIdNo stays 5.
 		/// </summary>
 		void CheckSameId(string id,int val){
 				if(id==packId){
@@ -239,12 +239,11 @@ public class MoreGameAction : MonoBehaviour
 		}
 		void ButtonClick(){
 				//For Moregame Click
-			for (int a=0; a<Moregame.Length; a++) {
+			for (int a=0; a<gameUrl.Length-1; a++) {
 					// Taps count only while the more-games panel is active, so hidden slots do not
 					// open store pages.
 					if(Moregame[a].GetScreenRect().Contains(Input.mousePosition)&& Input.GetMouseButtonDown(0)&&MoreGameP.activeInHierarchy){	
-						// Moregame has 8 entries but gameUrl only reaches index 7, so slot 7 would
-						// index past the end.
+						// Slot a opens gameUrl[a+1], so only the slots before the last have a link.
 						Application.OpenURL(gameUrl[a+1]);
 					}
 			}

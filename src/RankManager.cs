@@ -68,10 +68,9 @@ public class RankManager : MonoBehaviour {
 				var query=ParseObject.GetQuery("LeaderboardTJ")
 						.OrderByDescending(currentMode.ToString())
 						.Limit(3);
-				// t.Result throws if the query failed, so the fault checks below are never reached
-				// on failure.
+				// A failed query gives no rows, so SetText shows the connection message.
 				query.FindAsync().ContinueWith(t=>{
-						IEnumerable<ParseObject> results=t.Result;
+						IEnumerable<ParseObject> results=t.IsCanceled||t.IsFaulted?new List<ParseObject>():t.Result;
 						Debug.Log("Its Fails What happen Dude");
 						foreach(ParseObject obj in results){
 								rankercount++;
@@ -89,13 +88,12 @@ public class RankManager : MonoBehaviour {
 
 								}
 								levelRaString=levelRaString+"\n"+"  : "+score1;
-								
-								if (t.IsCanceled || t.IsFaulted) {
-										Debug.Log("Its Fails");
-								}
-								if (t.IsCompleted) {
-										isTopRanking=true;
-								}
+						}
+						if (t.IsCanceled || t.IsFaulted) {
+								Debug.Log("Its Fails");
+						}
+						if (t.IsCompleted) {
+								isTopRanking=true;
 						}
 				}
 				);				
@@ -114,15 +112,17 @@ public class RankManager : MonoBehaviour {
 				}
 		}
 		/// <summary>
-		/// Fetches every row to count the player's position; rankCount is not reset, so a second
-		/// call would continue counting.
+		/// Fetches every row, a page at a time, to count the player's position; rankCount is not
+		/// reset, so each call starts after the rows counted so far.
 		/// </summary>
 		void GetPlayerRankPos(){
 				var query=ParseObject.GetQuery("LeaderboardTJ")
-						.OrderByDescending(currentMode.ToString());
+						.OrderByDescending(currentMode.ToString())
+						.Skip(rankCount);
 						
 				query.FindAsync().ContinueWith(t=>{
 						IEnumerable<ParseObject> results=t.Result;
+						int counted=rankCount;
 						foreach(ParseObject obj in results){
 								
 								double score1=obj.Get<double>(currentMode.ToString());
@@ -139,11 +139,15 @@ public class RankManager : MonoBehaviour {
 										isPlayerRanking=true;
 								}	
 						}
+						if (rankCount>counted) {
+								GetPlayerRankPos();
+						}
 				});
 		}
 		void CheckUserLeaderboard(){
 				var query = ParseObject.GetQuery("LeaderboardTJ")
-						.OrderByDescending (currentMode.ToString ());
+						.OrderByDescending (currentMode.ToString ())
+						.WhereEqualTo ("playerName", ParseUser.CurrentUser.Username);
 				query.FindAsync ().ContinueWith (t => {
 						IEnumerable<ParseObject> results = t.Result;
 						foreach (ParseObject obj in results) {		
@@ -169,8 +173,7 @@ public class RankManager : MonoBehaviour {
 				ParseObject leaderBoard = new ParseObject ("LeaderboardTJ");
 				leaderBoard ["Score"] = BestScore;
 				leaderBoard ["playerName"] = ParseUser.CurrentUser.Username;
-				var i = leaderBoard.SaveAsync ();
-				Debug.Log ("Its Created");       
+				leaderBoard.SaveAsync ().ContinueWith (t => Debug.Log (t.IsFaulted ? "Its Not Created" : "Its Created"));
 		}	
 
 }

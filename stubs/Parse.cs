@@ -1,7 +1,9 @@
 // Small replacement for the Parse client SDK, with a stand-in for the Parse server behind it: the
 // rows of each class are kept in memory, loaded from and saved back to the JSON file that the
 // environment variable PARSE_DATA names, when set ({"ClassName": [{"key": value, ...}, ...]}).
-// The signed-in user is the one that PARSE_USER names; unset, nobody is signed in.
+// The signed-in user is the one that PARSE_USER names; unset, nobody is signed in. As on the
+// server, a query returns its first 100 rows unless Limit says otherwise, and a failure (here, a
+// data file that can't be read) faults the task.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -35,29 +37,41 @@ namespace Parse
 
 		public Task SaveAsync()
 		{
-			ParseServer.Save(this);
+			try { ParseServer.Save(this); }
+			catch (Exception e) { return Task.FromException(e); }
 			return Task.CompletedTask;
 		}
 
-		public static ParseQuery<ParseObject> GetQuery(string className) { return new ParseQuery<ParseObject>(className, null, -1); }
+		public static ParseQuery<ParseObject> GetQuery(string className) { return new ParseQuery<ParseObject>(className); }
 	}
 
 	public class ParseQuery<T> where T : ParseObject
 	{
-		readonly string className, orderKey;
-		readonly int limit;
+		readonly string className;
+		string orderKey, whereKey;
+		object whereValue;
+		int limit = 100, skip;
 
-		internal ParseQuery(string className, string orderKey, int limit) { this.className = className; this.orderKey = orderKey; this.limit = limit; }
+		internal ParseQuery(string className) { this.className = className; }
 
-		public ParseQuery<T> OrderByDescending(string key) { return new ParseQuery<T>(className, key, limit); }
-		public ParseQuery<T> Limit(int count) { return new ParseQuery<T>(className, orderKey, count); }
+		/// <summary>Queries don't change: each condition gives a new one.</summary>
+		ParseQuery<T> With(Action<ParseQuery<T>> set) { ParseQuery<T> q = (ParseQuery<T>)MemberwiseClone(); set(q); return q; }
+
+		public ParseQuery<T> OrderByDescending(string key) { return With(q => q.orderKey = key); }
+		public ParseQuery<T> WhereEqualTo(string key, object value) { return With(q => { q.whereKey = key; q.whereValue = value; }); }
+		public ParseQuery<T> Skip(int count) { return With(q => q.skip = count); }
+		public ParseQuery<T> Limit(int count) { return With(q => q.limit = count); }
 
 		public Task<IEnumerable<T>> FindAsync()
 		{
-			IEnumerable<ParseObject> rows = ParseServer.Rows(className);
-			if (orderKey != null) rows = rows.OrderByDescending(r => r.fields.TryGetValue(orderKey, out object v) ? Convert.ToDouble(v) : double.MinValue);
-			if (limit >= 0) rows = rows.Take(limit);
-			return Task.FromResult<IEnumerable<T>>(rows.Cast<T>().ToList());
+			try
+			{
+				IEnumerable<ParseObject> rows = ParseServer.Rows(className);
+				if (whereKey != null) rows = rows.Where(r => { lock (r.fields) return r.fields.TryGetValue(whereKey, out object v) && Equals(v, whereValue); });
+				if (orderKey != null) rows = rows.OrderByDescending(r => r.fields.TryGetValue(orderKey, out object v) ? Convert.ToDouble(v) : double.MinValue);
+				return Task.FromResult<IEnumerable<T>>(rows.Skip(skip).Take(limit).Cast<T>().ToList());
+			}
+			catch (Exception e) { return Task.FromException<IEnumerable<T>>(e); }
 		}
 	}
 
@@ -88,19 +102,20 @@ namespace Parse
 		{
 			string file = DataFile;
 			if (string.IsNullOrEmpty(file) || file == loadedFrom) return classes;
+			Dictionary<string, List<ParseObject>> read = new Dictionary<string, List<ParseObject>>();
+			if (File.Exists(file))
+				using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(file)))
+					foreach (JsonProperty cls in doc.RootElement.EnumerateObject())
+						read[cls.Name] = cls.Value.EnumerateArray().Select(row =>
+						{
+							ParseObject obj = new ParseObject(cls.Name);
+							foreach (JsonProperty f in row.EnumerateObject())
+								obj.fields[f.Name] = f.Value.ValueKind == JsonValueKind.Number ? f.Value.GetDouble() : (object)f.Value.ToString();
+							return obj;
+						}).ToList();
+			// Only a file that reads is taken, so a failed read fails every query and save alike.
 			loadedFrom = file;
-			classes = new Dictionary<string, List<ParseObject>>();
-			if (!File.Exists(file)) return classes;
-			using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(file)))
-				foreach (JsonProperty cls in doc.RootElement.EnumerateObject())
-					classes[cls.Name] = cls.Value.EnumerateArray().Select(row =>
-					{
-						ParseObject obj = new ParseObject(cls.Name);
-						foreach (JsonProperty f in row.EnumerateObject())
-							obj.fields[f.Name] = f.Value.ValueKind == JsonValueKind.Number ? f.Value.GetDouble() : (object)f.Value.ToString();
-						return obj;
-					}).ToList();
-			return classes;
+			return classes = read;
 		}
 
 		internal static List<ParseObject> Rows(string className)

@@ -425,6 +425,13 @@ public class JobTests : Play
 		Menu();
 		Assert.Equal("Your Are Not Login", Text("Rankers"));
 		File.Delete(file);
+		file = Path.GetTempFileName();
+		File.WriteAllText(file, "{");
+		Environment.SetEnvironmentVariable("PARSE_DATA", file);
+		Environment.SetEnvironmentVariable("PARSE_USER", "me");
+		Menu();
+		Assert.Equal("Check Internet\nConnection", Text("Rankers"));
+		File.Delete(file);
 	}
 
 	[Fact]
@@ -445,7 +452,7 @@ public class JobTests : Play
 	[Fact]
 	public void MoreGamesLoadsOpensClosesAndExitPageAnswers()
 	{
-		using (new Server(Xml(4, own: 2)))
+		using (new Server(Xml(4)))
 		{
 			Engine.LoadScene("Menu");
 			Engine.Wait(2.2f);
@@ -454,6 +461,8 @@ public class JobTests : Play
 			Send("MoreGameAction", "OpenMoreGame");
 			Assert.True(MoreGameAction.ismoreGameShowing);
 			Assert.Contains("OpenURL: market://details?id=x.g1", Out(() => Click(300, 450)));
+			Go("MoreGame7").GetComponent<GUITexture>().pixelInset = new Rect(0, 0, 20, 20);
+			Assert.DoesNotContain("Error", Out(() => Click(10, 10)));
 			Click(1200, 720);
 			Assert.False(On("MoreGameP"));
 			Engine.Wait(0.9f);

@@ -145,4 +145,14 @@ public class RuleTests : Play
 		Assert.Equal(new[] { 300.0, 900, 50 }, Rows(file).Values);
 		File.Delete(file);
 	}
+
+	[Fact]
+	public void LeaderboardFindsThePlayerPastTheFirstPage()
+	{
+		string file = Board("me", 800, Enumerable.Range(0, 150).SelectMany(i => new object[] { "p" + i, 1000 + i }).Concat(new object[] { "me", 5 }).ToArray());
+		Assert.Equal("Your Rank is 151", Text("YourRank"));
+		Assert.Equal(151, Rows(file).Count);
+		Assert.Equal(800, Rows(file)["me"]);
+		File.Delete(file);
+	}
 }
