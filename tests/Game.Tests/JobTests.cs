@@ -1,4 +1,4 @@
-// One test for each job of JOBS.md, played through the example's scenes.
+// One test for each job of the game, played through the example's scenes.
 using System;
 using System.Collections.Generic;
 using System.IO;
