@@ -66,7 +66,7 @@ public class RankManager : MonoBehaviour {
 		}
 		void GetTop3Rankers(){
 				var query=ParseObject.GetQuery("LeaderboardTJ")
-						.OrderByDescending(currentMode.ToString())
+						.OrderByDescending(currentMode)
 						.Limit(3);
 				// A failed query gives no rows, so SetText shows the connection message.
 				query.FindAsync().ContinueWith(t=>{
@@ -75,7 +75,7 @@ public class RankManager : MonoBehaviour {
 						foreach(ParseObject obj in results){
 								rankercount++;
 					
-								double score1=obj.Get<double>(currentMode.ToString());
+								double score1=obj.Get<double>(currentMode);
 								string Names=obj.Get<string>("playerName");
 								if(score1==100&&Names=="Test2"){
 								}
@@ -117,7 +117,7 @@ public class RankManager : MonoBehaviour {
 		/// </summary>
 		void GetPlayerRankPos(){
 				var query=ParseObject.GetQuery("LeaderboardTJ")
-						.OrderByDescending(currentMode.ToString())
+						.OrderByDescending(currentMode)
 						.Skip(rankCount);
 						
 				query.FindAsync().ContinueWith(t=>{
@@ -125,7 +125,7 @@ public class RankManager : MonoBehaviour {
 						int counted=rankCount;
 						foreach(ParseObject obj in results){
 								
-								double score1=obj.Get<double>(currentMode.ToString());
+								double score1=obj.Get<double>(currentMode);
 								string  name=obj.Get<string>("playerName");
 								Debug.Log(string.Empty+name+" Score: "+score1);
 								rankCount++;
@@ -146,7 +146,7 @@ public class RankManager : MonoBehaviour {
 		}
 		void CheckUserLeaderboard(){
 				var query = ParseObject.GetQuery("LeaderboardTJ")
-						.OrderByDescending (currentMode.ToString ())
+						.OrderByDescending (currentMode)
 						.WhereEqualTo ("playerName", ParseUser.CurrentUser.Username);
 				query.FindAsync ().ContinueWith (t => {
 						IEnumerable<ParseObject> results = t.Result;
@@ -154,7 +154,7 @@ public class RankManager : MonoBehaviour {
 								string user = obj.Get<string> ("playerName");
 								if (user == ParseUser.CurrentUser.Username) {
 										Debug.Log (user);		
-										obj [currentMode.ToString ()] = BestScore;
+										obj [currentMode] = BestScore;
 										obj.SaveAsync ();
 										isfoundOnLeaderboard = true;
 								}						
