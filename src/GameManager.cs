@@ -27,8 +27,6 @@ public class GameManager : MonoBehaviour {
 	[HideInInspector]
 	public bool shouldPlay=true;
 
-	string tempReturn;
-
 	/// <summary>
 	/// Runs before any Start, so shouldPlay is false before other scripts read it.
 	/// </summary>
@@ -160,7 +158,7 @@ public class GameManager : MonoBehaviour {
 			currentLevel=1;
 		}
 		// Called for its side effects: setting kindOfChallange and isNotTimer for this level.
-		tempReturn = MissionStage1(currentLevel);
+		MissionStage1(currentLevel);
 		LoadLevel ();
 		LoadCustomePlayer();
 	}
