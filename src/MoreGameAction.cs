@@ -205,7 +205,7 @@ public class MoreGameAction : MonoBehaviour
 		/// A failed image download leaves the slot's existing texture in place and keeps the object
 		/// scene-bound.
 		/// </summary>
-		IEnumerator LoadTexture(GameObject texturename,string imglink){
+		IEnumerator LoadTexture(GameObject textureObject,string imglink){
 				WWW www2;
 				//For Load Image
 				www2=new WWW(imglink);
@@ -213,8 +213,8 @@ public class MoreGameAction : MonoBehaviour
 				if (www2.error == null) {
 						// The slot object is kept across scene loads only once its texture has
 						// arrived.
-						DontDestroyOnLoad(texturename);	
-						texturename.GetComponent<GUITexture>().texture=www2.texture;
+						DontDestroyOnLoad(textureObject);	
+						textureObject.GetComponent<GUITexture>().texture=www2.texture;
 				}
 		}
 		IEnumerator AssignTextureToMoreGame(){
@@ -280,8 +280,8 @@ public class MoreGameAction : MonoBehaviour
 		/// Scales a size authored for 1280x800 to the screen, e.g. 72x72 on a 1920x1080 screen
 		/// gives 108x97.2 pixels; the inset origin stays at 0,0.
 		/// </summary>
-		void GuiTextureSizer(GUITexture guitextureName,float textureWidth,float textureHeight){
-				guitextureName.pixelInset=new Rect(0,0,Screen.width*(textureWidth/buildTexPageWidth),Screen.height*(textureHeight/buildTexPageHeight));
+		void GuiTextureSizer(GUITexture guiTexture,float textureWidth,float textureHeight){
+				guiTexture.pixelInset=new Rect(0,0,Screen.width*(textureWidth/buildTexPageWidth),Screen.height*(textureHeight/buildTexPageHeight));
 		}
 		/// <summary>
 		/// Toggles the exit page: shows it when hidden, otherwise hides it and clears the showing

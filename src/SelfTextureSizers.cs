@@ -14,8 +14,8 @@ public class SelfTextureSizers : MonoBehaviour {
 		}
 		void Update () {
 		}
-		void GuiTextureSizer(GUITexture guitextureName,float textureWidth,float textureHeight){
+		void GuiTextureSizer(GUITexture guiTexture,float textureWidth,float textureHeight){
 				// Example: sizeS 640x400 on a 1024x600 screen gives a 512x300 inset.
-				guitextureName.pixelInset=new Rect(0,0,Screen.width*(textureWidth/buildTexPageWidth),Screen.height*(textureHeight/buildTexPageHeight));
+				guiTexture.pixelInset=new Rect(0,0,Screen.width*(textureWidth/buildTexPageWidth),Screen.height*(textureHeight/buildTexPageHeight));
 		}
 }
