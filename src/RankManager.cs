@@ -75,19 +75,19 @@ public class RankManager : MonoBehaviour {
 						foreach(ParseObject obj in results){
 								rankercount++;
 					
-								double score1=obj.Get<double>(currentMode);
-								string Names=obj.Get<string>("playerName");
-								if(score1==100&&Names=="Test2"){
+								double score=obj.Get<double>(currentMode);
+								string name=obj.Get<string>("playerName");
+								if(score==100&&name=="Test2"){
 								}
 								// Names longer than 9 characters are cut to 9 and marked with
 								// "--".
-								if(Names.Length>9){
-									rankerString=rankerString+"\n"+rankercount+". "+Names.Substring(0,9)+"--";
+								if(name.Length>9){
+									rankerString=rankerString+"\n"+rankercount+". "+name.Substring(0,9)+"--";
 								}else{
-									     rankerString=rankerString+"\n"+rankercount+". "+Names;
+									     rankerString=rankerString+"\n"+rankercount+". "+name;
 
 								}
-								levelRaString=levelRaString+"\n"+"  : "+score1;
+								levelRaString=levelRaString+"\n"+"  : "+score;
 						}
 						if (t.IsCanceled || t.IsFaulted) {
 								Debug.Log("Its Fails");
@@ -125,9 +125,9 @@ public class RankManager : MonoBehaviour {
 						int counted=rankCount;
 						foreach(ParseObject obj in results){
 								
-								double score1=obj.Get<double>(currentMode);
+								double score=obj.Get<double>(currentMode);
 								string  name=obj.Get<string>("playerName");
-								Debug.Log(string.Empty+name+" Score: "+score1);
+								Debug.Log(string.Empty+name+" Score: "+score);
 								rankCount++;
 								// Matched by username, so duplicate names give the position of the
 								// last match.
